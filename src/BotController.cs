@@ -99,6 +99,8 @@ public class BotController : MonoBehaviour {
 	
 	void Awake()	{
 		gm=GameObject.Find("GameManager").GetComponent<GameManager>();
+		// Kill rewards and sounds go through plc whichever target is chosen.
+		plc=GameObject.Find("GameManager").GetComponent<PlayerController>();
 		animator=GetComponentInChildren<Animator>();
 
 		// About one creature in five (rolls 80..99 of 0..99) targets the object named "Player" and
@@ -114,7 +116,6 @@ public class BotController : MonoBehaviour {
 		else
 		{
 			isPlayer=true;
-			plc=GameObject.Find("GameManager").GetComponent<PlayerController>();	
 			trPlayer=gm.PL.transform;
 		}
 		
@@ -308,7 +309,7 @@ public class BotController : MonoBehaviour {
 				if (currentTimeText <= -5) {
 					currentTimeText = TimeTextMax;
 		}
-		if(gm.gameState==GameStates.GS_GAME)
+		if(gm.gameState==GameManager.GameState.Play)
 		{
 		 
 			

@@ -66,7 +66,7 @@ public class UpgradeManager : MonoBehaviour {
 		skillHeal = PlayerPrefs.GetInt("skillHeal");
 		skillSwipe = PlayerPrefs.GetInt("skillSwipe");
 		skillSearch = PlayerPrefs.GetInt("skillSearch");
-		Horn = PlayerPrefs.GetInt("horn");
+		Horn = PlayerPrefs.GetInt("Horn");
 
 		// Skill buttons are only switched on here; any value other than 1 leaves the scene's
 		// default state.
@@ -106,7 +106,7 @@ public class UpgradeManager : MonoBehaviour {
 		PlayerPrefs.SetInt("skillHeal", skillHeal);
 		PlayerPrefs.SetInt("skillSwipe", skillSwipe);
 		PlayerPrefs.SetInt("skillSearch", skillSearch);
-		PlayerPrefs.SetInt("horn", Horn);
+		PlayerPrefs.SetInt("Horn", Horn);
 		
 		PlayerPrefs.SetInt("xpCurrency", gm.playerInfo.xpCurrency);
 		
