@@ -592,7 +592,7 @@ public class PlayerController : MonoBehaviour
                         isNektar = true;
                         Destroy(PTC.colobj);
                         SoundPlay("soundEat");
-                        eatf = 0;
+                        XPf = 0;
                         PTC.colobj = null;
                         PTC.coltag = null;
                     }
