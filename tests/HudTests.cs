@@ -120,9 +120,7 @@ public class HudTests : SceneTest
         Seconds(4);
         Assert.Equal(Vector3.zero, tip.localPosition);
 
-        gm.SaveTutor();
-        gm.totObj.SetActive(false);
-        gm.ChangeState("Play");
+        CloseTutorial();
         pc.player.transform.position = new Vector3(12, 1, -9); // beside the neutral bee, no ally points
         Seconds(2.9f);
         Transform hint = Obj("AllyCanvas(Clone)");

@@ -29,9 +29,7 @@ public class ProgressTests : SceneTest
         Assert.Equal(100, pc.foodCurrent);
         Assert.Equal(0f, pc.player.transform.position.z);
 
-        gm.SaveTutor();
-        gm.totObj.SetActive(false);
-        gm.ChangeState("Play");
+        CloseTutorial();
         Seconds(5);
         Assert.Equal(98, pc.foodCurrent);
         Assert.True(pc.player.transform.position.z > 1);

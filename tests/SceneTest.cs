@@ -33,11 +33,17 @@ public abstract class SceneTest
         pc = gm.GetComponent<PlayerController>();
         if (closeTutorial)
         {
-            gm.SaveTutor();
-            gm.totObj.SetActive(false);
-            gm.ChangeState("Play");
+            CloseTutorial();
             Host.Step();
         }
+    }
+
+    /// <summary>What the tutorial's close button does.</summary>
+    protected void CloseTutorial()
+    {
+        gm.SaveTutor();
+        gm.totObj.SetActive(false);
+        gm.ChangeState("Play");
     }
 
     protected static void Seconds(float seconds)
