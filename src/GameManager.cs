@@ -204,14 +204,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void LevelNext(){
-        // Level 10 does not advance. The second save is the one that stores the new level and can
-        // raise MaxOpenLevel.
-        if (playerInfo.LevelCurrent != 10)
-        {
-            SavePlayerData();
-            playerInfo.LevelCurrent += 1;
-        }
-
+        // Win has already advanced the level (level 10 does not advance).
 		SavePlayerData();
 		Time.timeScale = 1f;
 		Application.LoadLevel("game");
@@ -222,7 +215,7 @@ public class GameManager : MonoBehaviour {
 		// Advancing and saving here unlocks the next level even if the player leaves from the win
 		// screen.
 		playerInfo.LevelEnded = playerInfo.LevelCurrent;
-		playerInfo.LevelCurrent += 1;
+		playerInfo.LevelCurrent = Mathf.Min(playerInfo.LevelCurrent + 1, 10);
 
 		SavePlayerData();
 		gameState = GameState.Win;

@@ -99,15 +99,18 @@ public class ShopAndEndTests : SceneTest
         gm.LevelNext();
         Host.Step();
         Assert.Equal("game", Application.loadedLevelName);
-        Assert.Equal(5, GameManager.Instance.playerInfo.LevelCurrent);
+        Assert.Equal(4, GameManager.Instance.playerInfo.LevelCurrent);
         Assert.Equal(3, GameManager.Instance.playerInfo.LevelEnded);
         Assert.Equal(GameManager.GameState.Play, GameManager.Instance.gameState);
     }
 
     [Fact]
-    public void LastLevelDoesNotAdvanceRestartAndMenuKeepProgress()
+    public void WinningTheLastLevelStaysThereRestartAndMenuKeepProgress()
     {
         StartWith(0, 10);
+        pc.WINWIN();
+        Host.Step();
+        Assert.Equal(10, PlayerPrefs.GetInt("LevelCurrent"));
         gm.LevelNext();
         Host.Step();
         gm = GameManager.Instance;
@@ -124,6 +127,7 @@ public class ShopAndEndTests : SceneTest
         Host.Step();
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Find<MenuManager>().modes.activeSelf);
+        Assert.False(Find<MenuManager>().lvls.activeSelf);
         Assert.False(Find<MenuManager>().locked[9].activeSelf);
     }
 
