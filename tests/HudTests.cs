@@ -178,7 +178,7 @@ public class HudTests : SceneTest
     }
 
     [Fact]
-    public void ButtonsReactToTouchesInsideTheirRectOnly()
+    public void ButtonsAndSliderReactToTouchesInsideTheirRectOnly()
     {
         StartGame();
         ButtonControl jump = Find<ButtonControl>(); // top left
@@ -198,10 +198,16 @@ public class HudTests : SceneTest
         Host.Step();
         Assert.False(attack.isPressed);
 
-        Slider height = Find<Slider>();
-        height.value = 3;
+        Slider height = Find<Slider>(); // left, 400 high, from 0 at its top to 1
+        Touch(50, 100, TouchPhase.Moved);
+        Assert.Equal(0.8f, height.value, 3);
+        Touch(200, 100, TouchPhase.Moved);
+        Assert.Equal(0.8f, height.value, 3);
+        Host.touches.Clear();
+        Host.mousePosition = new Vector3(50, 300, 0);
+        Host.mouseButton = true;
         Host.Step();
-        Assert.Equal(1, height.value);
+        Assert.Equal(0.3f, height.value, 3);
     }
 
     [Fact]

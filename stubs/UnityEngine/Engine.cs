@@ -127,11 +127,26 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
         {
-            return Mathf.Clamp(value, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue));
+            return Slide(position, value, leftValue, rightValue, false);
         }
         public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb)
         {
-            return HorizontalSlider(position, value, topValue, bottomValue, slider, thumb);
+            return Slide(position, value, topValue, bottomValue, true);
+        }
+        // Follows a touch inside position, or the mouse held inside it, along the rect (GUI y
+        // from the top); otherwise clamps the value.
+        static float Slide(Rect position, float value, float from, float to, bool vertical)
+        {
+            List<Vector2> points = new List<Vector2>();
+            foreach (Touch t in Input.touches) points.Add(t.position);
+            if (Input.GetMouseButton(0)) points.Add(Input.mousePosition);
+            foreach (Vector2 p in points)
+            {
+                Vector2 gui = new Vector2(p.x, Screen.height - p.y);
+                if (position.Contains(gui))
+                    return Mathf.Lerp(from, to, vertical ? (gui.y - position.y) / position.height : (gui.x - position.x) / position.width);
+            }
+            return Mathf.Clamp(value, Mathf.Min(from, to), Mathf.Max(from, to));
         }
     }
 }
