@@ -459,20 +459,14 @@ public static class Scenes
         Creature("BotAnt", bots, new Vector3(10, 1, -28), BotType.Ant, 0.3f, 100);
 
         GameObject nest = Obj("BossNest", null, new Vector3(-40, 0, 48));
-        GameObject boss = Obj("BotBee", bots, new Vector3(-40, 1, 45));
-        boss.tag = "Animal";
-        Add<Animation>(boss);
-        Add<Rigidbody>(boss).useGravity = false;
-        Add<SphereCollider>(boss).radius = 1;
-        BotForBossController bossBot = Add<BotForBossController>(boss);
-        bossBot.head = Obj("head", boss, new Vector3(0, 0.5f, 1));
-        bossBot.SpawnPoint = nest;
-        bossBot.isBoss = true;
-        bossBot.distToFollow = 30;
-        bossBot.distToAttack = 3;
-        bossBot.speedAnimal = 1;
-        bossBot.healthMax = 300;
-        GameObject bossMark = Obj("BossMark", boss, new Vector3(0, 6, 0));
+        BotController boss = Creature("BotBee", bots, new Vector3(-40, 1, 45), BotType.Bee, 1, 300);
+        boss.GetComponent<SphereCollider>().radius = 1;
+        boss.head.transform.localPosition = new Vector3(0, 0.5f, 1);
+        boss.SpawnPoint = nest;
+        boss.isBoss = true;
+        boss.distToFollow = 30;
+        boss.distToAttack = 3;
+        GameObject bossMark = Obj("BossMark", boss.gameObject, new Vector3(0, 6, 0));
         Add<iAmYourMarck>(bossMark);
         Add<lookatCam>(bossMark);
 

@@ -117,20 +117,22 @@ public class CreatureTests : SceneTest
     }
 
     [Fact]
-    public void BossStingsOnceHitAndDiesWithItsRewardClosingItsNest()
+    public void BossFoughtWithAttacksBitesBackAndDiesWithItsRewardClosingItsNest()
     {
         StartGame();
-        BotForBossController boss = Place(Find<BotForBossController>(), 0, 3);
-        Seconds(2);
-        Assert.Equal(100, pc.healthCurrent);
-
-        boss.healthCurrent -= 10;
+        BotController boss = Place(System.Array.Find(Object.FindObjectsOfType<BotController>(), b => b.isBoss), 0, 1.7f);
         Host.Step();
+        pc.PlayerAttack();
+        Host.Step();
+        Assert.Equal(290, boss.healthCurrent);
+        Assert.True(boss.agressive);
         Assert.Equal(97, pc.healthCurrent);
-        Assert.True(Red > 0.5f);
-        Assert.Equal(1, GameObject.Find("soundBoarAttack").GetComponent<AudioSource>().plays);
 
-        boss.healthCurrent = 0;
+        for (int i = 0; i < 100 && boss.healthCurrent > 0; i++)
+        {
+            pc.PlayerAttack();
+            Seconds(0.3f);
+        }
         Host.Step();
         Assert.Equal(45, gm.playerInfo.XP);
         Assert.Equal(45, gm.playerInfo.xpCurrency);
@@ -138,22 +140,6 @@ public class CreatureTests : SceneTest
         Assert.Equal(1, gm.GetComponent<MissionManager>().killCurrent);
         Assert.True(boss.GetComponent<Rigidbody>().useGravity);
         Seconds(30.1f);
-        Assert.True(boss == null);
-    }
-
-    [Fact]
-    public void BossCalmsAtABorderAndDespawnsFarAway()
-    {
-        StartGame();
-        BotForBossController boss = Place(Find<BotForBossController>(), 0, 104.6f);
-        boss.healthCurrent = 200;
-        Host.Step();
-        Assert.False(boss.agressive);
-        Assert.Equal(200, boss.healthMax);
-        Assert.Equal(180, boss.transform.eulerAngles.y, 1);
-
-        Place(boss, 0, 121);
-        Host.Step();
         Assert.True(boss == null);
     }
 }

@@ -61,8 +61,8 @@ public class HudTests : SceneTest
             Assert.Equal((cam - mark.position).normalized, mark.forward);
         }
 
-        Transform boss = Find<BotForBossController>().transform;
         Transform bossMark = Obj("BossMark");
+        Transform boss = bossMark.parent;
         boss.position = new Vector3(-20, 3, 30);
         boss.eulerAngles = new Vector3(0, 0, 90); // rolled over: the mark still sits over it
         Host.Step();
