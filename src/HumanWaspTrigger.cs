@@ -80,6 +80,7 @@ public class HumanWaspTrigger : MonoBehaviour
         {
             bot.enabled = false;
             MecanimHelper.SetFinitAnimation(bot.animator, BotState.Die.ToString());
+            sting.UnsetHuman(this);
             Destroy(gameObject);
         }
     }

@@ -83,9 +83,8 @@ public class StingBehaviour : MonoBehaviour
 
     public void UnsetHuman(HumanWaspTrigger human)
     {
-        // Clears only when the leaving human is still the target and a sting has been started at
-        // least once.
-        if (currentHuman == human && provideStingCoroutine != null)
+        // Clears only when the leaving human is still the target.
+        if (currentHuman == human)
         {
             currentHuman = null;
             stingButton.SetActive(false);

@@ -58,19 +58,19 @@ public class neutralToAlly : MonoBehaviour {
 				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<5){
 					textLvl.GetComponent<Text>().text="Increase your herd points to recruit new bear";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<15&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>5){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<15&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>=5){
 					textLvl.GetComponent<Text>().text="Increase your herd points to recruit new bear";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<25&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>15){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<25&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>=15){
 					textLvl.GetComponent<Text>().text="Increase your herd points to recruit new bear";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<30&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>25){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<30&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>=25){
 					textLvl.GetComponent<Text>().text="Increase your herd points to recruit new bear";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<35&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>30){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<35&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>=30){
 					textLvl.GetComponent<Text>().text="Increase your herd points to recruit new bear";
 				}
-				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<50&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>35){
+				if(plGm.GetComponent<GameManager>().playerInfo.PLEVEL<50&&plGm.GetComponent<GameManager>().playerInfo.PLEVEL>=35){
 					textLvl.GetComponent<Text>().text="Increase your herd points to recruit new bear";
 				}
 
@@ -124,6 +124,7 @@ public class neutralToAlly : MonoBehaviour {
 				// Each recruit adds one breeding charge.
 				plGm.GetComponent<GameManager>().playerInfo.childAmount++;
 				Debug.Log("Child"+plGm.GetComponent<GameManager>().playerInfo.childAmount);
+				ally = null;
 			}
 		} else {
 			if(allyLover!=null){

@@ -46,6 +46,7 @@ public class AllyTests : SceneTest
         sting.Sting();
         Seconds(1.2f);
         Assert.True(wasp == null);
+        Assert.False(sting.stingButton.activeSelf);
         Assert.False(human.enabled);
         Assert.Equal(2, shout.plays);
         Assert.Equal("2", sting.stingedText.text);
@@ -62,8 +63,13 @@ public class AllyTests : SceneTest
         Assert.True(pc.enabled);
 
         Place(human.transform, 2);
+        Assert.True(sting.stingButton.activeSelf);
         Seconds(1);
         Place(human.transform, 30);
+        Assert.False(sting.stingButton.activeSelf);
+        sting.Sting();
+        Host.Step();
+        Assert.True(pc.enabled);
         Seconds(12);
         Assert.NotEqual(BotState.Run, human.state);
 
@@ -102,13 +108,13 @@ public class AllyTests : SceneTest
     [Fact]
     public void RecruitedBeeBreedsAChildAndBothFollowThePlayer()
     {
-        allyScript bee = Approach(1);
+        allyScript bee = Approach(2);
         neutralToAlly recruit = Find<neutralToAlly>();
         Assert.True(recruit.btnGetAlly.activeSelf);
         recruit.GetOverHere();
         Assert.Equal("ally", bee.tag);
         Assert.True(bee.isAlly);
-        Assert.Equal(0, gm.playerInfo.allyAmount);
+        Assert.Equal(1, gm.playerInfo.allyAmount);
         Assert.Equal(1, gm.playerInfo.MyAlly);
 
         Seconds(0.5f);
@@ -120,6 +126,8 @@ public class AllyTests : SceneTest
         Assert.Equal(0.6f, child.transform.localScale.x, 3);
         Assert.True(child.isAlly && child.CompareTag("ally"));
         Assert.Equal(1, gm.playerInfo.MyChildren);
+        Assert.Equal(1, gm.playerInfo.MyAlly);
+        Assert.Equal(1, gm.playerInfo.allyAmount);
         Assert.Equal(0, gm.playerInfo.childAmount);
         Assert.Equal("neutral", recruit.hChild.tag);
 
@@ -133,8 +141,9 @@ public class AllyTests : SceneTest
     }
 
     [Fact]
-    public void WithoutHerdPointsTheBeeOnlyShowsTheHint()
+    public void WithoutHerdPointsAtLevel5TheBeeOnlyShowsTheHint()
     {
+        PlayerPrefs.SetInt("PLEVEL", 5);
         allyScript bee = Approach(0);
         neutralToAlly recruit = Find<neutralToAlly>();
         Assert.False(recruit.btnGetAlly.activeSelf);

@@ -108,11 +108,14 @@ namespace UnityEngine
         internal static void Sleep(GameObject go)
         {
             foreach (GameObject g in go.Tree(false))
+            {
+                foreach (Collider c in g.components.OfType<Collider>()) Physics.Forget(c);
                 foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
                 {
                     coroutines.ForEach(r => { if (r.owner == b) r.stopped = true; });
                     if (b.live) { b.live = false; Send(b, "OnDisable"); }
                 }
+            }
         }
 
         // ---- creation and destruction ----
@@ -213,6 +216,7 @@ namespace UnityEngine
             }
             MonoBehaviour b = o as MonoBehaviour;
             if (b != null && b.live) { b.live = false; Send(b, "OnDisable"); }
+            if (o is Collider) Physics.Forget((Collider)o);
             o.destroyed = true;
             ((Component)o).gameObject.components.Remove((Component)o);
         }

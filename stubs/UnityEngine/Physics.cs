@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine's physics, plain: every enabled collider on an active object is a
 // sphere. Overlaps where either side is a trigger send OnTriggerEnter/Stay/Exit to the scripts on
-// both objects; Raycast hits the same spheres. Rigidbody only keeps its values.
+// both objects; as in Unity, a collider disabled, deactivated or destroyed while overlapping gets
+// no exit (its pairs are forgotten, and back while overlapping it gets a new enter). Raycast hits
+// the same spheres. Rigidbody only keeps its values.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -11,7 +13,7 @@ namespace UnityEngine
         [SerializeField] bool isEnabled = true;
         public bool isTrigger;
         public Vector3 center;
-        public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+        public bool enabled { get { return isEnabled; } set { isEnabled = value; if (!value) Physics.Forget(this); } }
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal virtual float LocalRadius { get { return 0.5f; } }
@@ -110,6 +112,13 @@ namespace UnityEngine
         }
 
         internal static void Clear() { touching.Clear(); }
+
+        // A collider that leaves the world (disabled, deactivated, destroyed) drops its pairs with
+        // no OnTriggerExit.
+        internal static void Forget(Collider c)
+        {
+            touching.RemoveWhere(p => ReferenceEquals(p.Item1, c) || ReferenceEquals(p.Item2, c));
+        }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
