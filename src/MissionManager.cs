@@ -99,6 +99,7 @@ public class MissionManager : MonoBehaviour {
 				// Random.Range with ints excludes the upper bound: 5 to 10 objects, paying 500 to
 				// 1000.
 				objectMax=Random.Range(5, 11); 
+				objectCurrent=0;
 				misCount=objectMax*100;
 				misText.text="Collected "+objectMax.ToString()+" objects";
 				misCountText.text= misCount.ToString();
@@ -107,6 +108,7 @@ public class MissionManager : MonoBehaviour {
 			{
 				// 1 to 5 kills, paying 125 to 625.
 				killMax=Random.Range(1, 6);
+				killCurrent=0;
 				misCount=killMax*125;
 				misText.text="Defent "+ killMax.ToString()+" "+animalName;
 				misCountText.text= misCount.ToString();

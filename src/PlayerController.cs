@@ -802,6 +802,13 @@ public class PlayerController : MonoBehaviour
                 foodCurrent = 0;
             }
         }
+        // A full XP bar (250 + PLEVEL * 250, as GameManager fills it) raises the level; what is
+        // left over starts the next one.
+        if (gm.playerInfo.XP >= 250 + GetPLEVEL() * 250)
+        {
+            gm.playerInfo.XP -= 250 + GetPLEVEL() * 250;
+            SetPLEVEL(GetPLEVEL() + 1);
+        }
         counterLEVEL.text = gm.playerInfo.PLEVEL.ToString();
     }
 
@@ -1017,7 +1024,13 @@ public class PlayerController : MonoBehaviour
 
     void UpdateMissionCheck()
     {
-
+        // Each item eaten or banked in AnimalEvents counts toward a collect mission.
+        if (DestroyCheck || DestroyCheckXP)
+        {
+            GetComponent<MissionManager>().objectCurrent++;
+            DestroyCheck = false;
+            DestroyCheckXP = false;
+        }
     }
 
     private void Loading()

@@ -120,20 +120,15 @@ public class CreatureTests : SceneTest
     public void BossFoughtWithAttacksBitesBackAndDiesWithItsRewardClosingItsNest()
     {
         StartGame();
-        BotController boss = Place(System.Array.Find(Object.FindObjectsOfType<BotController>(), b => b.isBoss), 0, 1.7f);
-        Host.Step();
+        BotController boss = System.Array.Find(Object.FindObjectsOfType<BotController>(), b => b.isBoss);
+        Put(boss.gameObject, 1.7f);
         pc.PlayerAttack();
         Host.Step();
         Assert.Equal(290, boss.healthCurrent);
         Assert.True(boss.agressive);
         Assert.Equal(97, pc.healthCurrent);
 
-        for (int i = 0; i < 100 && boss.healthCurrent > 0; i++)
-        {
-            pc.PlayerAttack();
-            Seconds(0.3f);
-        }
-        Host.Step();
+        KillInFront(boss);
         Assert.Equal(45, gm.playerInfo.XP);
         Assert.Equal(45, gm.playerInfo.xpCurrency);
         Assert.False(boss.SpawnPoint.activeSelf);

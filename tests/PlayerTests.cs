@@ -7,18 +7,6 @@ public class PlayerTests : SceneTest
 {
     Transform Bee { get { return pc.player.transform; } }
 
-    GameObject Put(GameObject go, float z)
-    {
-        go.transform.position = Bee.TransformPoint(new Vector3(0, 0, z));
-        Host.Step();
-        return go;
-    }
-
-    GameObject Put(string tag, float z = 1.2f)
-    {
-        return Put(GameObject.FindGameObjectsWithTag(tag)[0], z);
-    }
-
     static void Stick(float x, float y)
     {
         CrossPlatformInputManager.SetAxis("Horizontal", x);

@@ -60,6 +60,32 @@ public class ProgressTests : SceneTest
     }
 
     [Fact]
+    public void AFullXPBarRaisesTheLevelKeepingTheRestAndLevelFiveOpensTheSkills()
+    {
+        PlayerPrefs.SetInt("XP", 420);
+        StartGame();
+        KillInFront(GameObject.Find("BotAnt").GetComponent<BotController>());
+        Assert.Equal(2, gm.playerInfo.PLEVEL);
+        Assert.Equal(20, gm.playerInfo.XP);
+        Assert.Equal("2", pc.counterLEVEL.text);
+        Assert.Equal(0.027f, gm.xpBar.fillAmount, 3);
+
+        PlayerPrefs.SetInt("XP", 1245);
+        PlayerPrefs.SetInt("PLEVEL", 4);
+        PlayerPrefs.SetInt("xpCurrency", 1000);
+        StartGame();
+        UpgradeManager um = gm.GetComponent<UpgradeManager>();
+        um.UpgradeButton("s1");
+        Assert.False(um.btnHeal.activeSelf);
+        CrossPlatformInputManager.SetAxis("Vertical", 1);
+        Seconds(1.5f);
+        Assert.Equal(5, gm.playerInfo.PLEVEL);
+        um.UpgradeButton("s1");
+        Assert.True(um.btnHeal.activeSelf);
+        Assert.Equal(0, gm.playerInfo.xpCurrency);
+    }
+
+    [Fact]
     public void PauseFreezesPlayAndResumeRestartsIt()
     {
         StartGame();

@@ -46,6 +46,31 @@ public abstract class SceneTest
         gm.ChangeState("Play");
     }
 
+    /// <summary>Puts an object in front of the bee, where its front trigger holds it.</summary>
+    protected GameObject Put(GameObject go, float z = 1.2f)
+    {
+        go.transform.position = pc.player.transform.TransformPoint(new Vector3(0, 0, z));
+        Host.Step();
+        return go;
+    }
+
+    protected GameObject Put(string tag, float z = 1.2f)
+    {
+        return Put(GameObject.FindGameObjectsWithTag(tag)[0], z);
+    }
+
+    /// <summary>Attacks the creature in front, as the attack button does, until it dies.</summary>
+    protected void KillInFront(BotController bot)
+    {
+        Put(bot.gameObject);
+        for (int i = 0; i < 100 && bot.healthCurrent > 0; i++)
+        {
+            pc.PlayerAttack();
+            Seconds(0.3f);
+        }
+        Host.Step(2);
+    }
+
     protected static void Seconds(float seconds)
     {
         Host.Step(Mathf.RoundToInt(seconds / Host.FrameTime));

@@ -11,10 +11,9 @@ public class WorldTests : SceneTest
         return GameObject.FindGameObjectsWithTag("food").Count(f => (f.transform.position - p).sqrMagnitude < 1 && f.transform.parent.name == "_Bots");
     }
 
-    static void Kill(string name)
+    void Kill(string name)
     {
-        GameObject.Find(name).GetComponent<BotController>().healthCurrent = 0;
-        Host.Step(2);
+        KillInFront(GameObject.Find(name).GetComponent<BotController>());
     }
 
     [Fact]
@@ -49,10 +48,11 @@ public class WorldTests : SceneTest
     }
 
     [Fact]
-    public void KillMissionCountsKillsAndPaysOnce()
+    public void KillMissionCountsOnlyLaterKillsAndPaysOnce()
     {
         StartGame();
         MissionManager mm = gm.GetComponent<MissionManager>();
+        Kill("BotBee");
         Random.InitState(1);
         mm.GetMission(2, "creatures");
         Assert.Equal("Defent 2 creatures", mm.misText.text);
@@ -60,15 +60,32 @@ public class WorldTests : SceneTest
 
         Kill("BotSpider");
         Assert.Equal("1/2", mm.misProgress.text);
-        Assert.Equal(35, gm.playerInfo.xpCurrency);
+        Assert.Equal(45 + 35, gm.playerInfo.xpCurrency);
         Kill("BotAnt");
-        Assert.Equal(35 + 100 + 250, gm.playerInfo.xpCurrency);
-        Assert.Equal(35 + 100 + 250, gm.playerInfo.XP);
+        Assert.Equal(45 + 35 + 100 + 250, gm.playerInfo.xpCurrency);
+        Assert.Equal(45 + 35 + 100 + 250, gm.playerInfo.XP);
         Assert.Equal("No task", mm.misText.text);
         Assert.Equal("?/?", mm.misProgress.text);
+    }
 
-        Kill("BotBee");
-        Assert.Equal(35 + 100 + 250 + 45, gm.playerInfo.xpCurrency);
+    [Fact]
+    public void CollectMissionCountsItemsEatenOrBankedInFrontAndPaysOnce()
+    {
+        StartGame();
+        Seconds(1);
+        MissionManager mm = gm.GetComponent<MissionManager>();
+        Random.InitState(14);
+        mm.GetMission(1, "");
+        Assert.Equal("Collected 5 objects", mm.misText.text);
+        for (int i = 0; i < 5; i++)
+        {
+            Put(i < 2 ? "Nektar" : "food");
+            if (i % 2 == 0) pc.PlayerFood(); else pc.PlayerXP();
+            Host.Step(2);
+            Assert.Equal(i < 4 ? (i + 1) + "/5" : "?/?", mm.misProgress.text);
+        }
+        Assert.Equal(500, gm.playerInfo.xpCurrency);
+        Assert.Equal("No task", mm.misText.text);
     }
 
     [Fact]
