@@ -164,8 +164,9 @@ public class AllyTests : SceneTest
         Seconds(3);
         Assert.Equal(40f, spider.healthCurrent);
 
-        spider.healthCurrent = 39;
+        Put(spider.gameObject);
+        pc.PlayerAttack();
         Seconds(10);
-        Assert.True(spider.healthCurrent < 39);
+        Assert.True(spider.healthCurrent < 30);
     }
 }

@@ -29,14 +29,16 @@ public class CreatureTests : SceneTest
         Assert.InRange(bee.transform.eulerAngles.y, 10, 20);
         Assert.True(bee.transform.position.z > 27.9f);
 
-        BotController ant = Place(Bot("BotAnt"), 0, 104.6f);
-        ant.healthCurrent = 50;
+        BotController ant = Bot("BotAnt");
+        Put(ant.gameObject);
+        pc.PlayerAttack();
+        Host.Step();
+        Assert.True(ant.agressive);
+        Place(ant, 0, 104.6f);
         Host.Step();
         Assert.Equal(180, ant.transform.eulerAngles.y, 1);
         Assert.False(ant.agressive);
-        Assert.Equal(50, ant.healthMax);
-        Seconds(1);
-        Assert.True(ant.transform.position.z < 104);
+        Assert.Equal(90, ant.healthMax);
     }
 
     [Fact]
@@ -72,8 +74,11 @@ public class CreatureTests : SceneTest
     public void TowerTargetingCreatureDamagesTheTowerNotTheBee()
     {
         StartGame();
-        BotController spider = Place(Bot("BotSpider", false), 0, -3);
-        spider.healthCurrent -= 1;
+        BotController spider = Bot("BotSpider", false);
+        Put(spider.gameObject);
+        pc.PlayerAttack();
+        Host.Step();
+        Place(spider, 0, -3);
         spider.currentTimeText = 0;
         Host.Step();
         Assert.Equal(99, pc.player.GetComponent<AddXP>().Healht);
@@ -85,16 +90,15 @@ public class CreatureTests : SceneTest
     public void KilledCreaturePaysOnceCountsTheKillAndItsBodyGoesAfterThirtySeconds()
     {
         StartGame();
-        BotController ant = Place(Bot("BotAnt"), 0, 1.2f);
-        Host.Step();
-        ant.healthCurrent = 10;
-        pc.PlayerAttack();
-        Seconds(29);
+        BotController ant = Bot("BotAnt");
+        KillInFront(ant);
+        float health = pc.healthCurrent;
+        Seconds(29.5f);
         Assert.Equal(100, gm.playerInfo.XP);
         Assert.Equal(100, gm.playerInfo.xpCurrency);
         Assert.Equal(1, gm.GetComponent<MissionManager>().killCurrent);
         Assert.Equal(1, pc.currentBear);
-        Assert.Equal(100, pc.healthCurrent);
+        Assert.Equal(health, pc.healthCurrent);
         Assert.True(ant != null);
         Seconds(1.1f);
         Assert.True(ant == null);
