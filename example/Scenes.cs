@@ -408,19 +408,23 @@ public static class Scenes
         Add<imurroryou>(Txt("ShopCoins", shop, "0").gameObject).gm = gm;
         ColorPicker picker = Add<ColorPicker>(Obj("ColorPicker", shop));
         Image preview = Img("ColorPreview", shop);
-        GameObject tile = Img("SkinTile", shop).gameObject;
-        viewBuy buy = Add<viewBuy>(tile);
-        buy.spArray = new Sprite[] { new Sprite(), new Sprite() };
-        buy.textureArray = skins;
-        buy.horseView = beeMaterial;
-        buy.textureCount = new int[] { 500, 1500 };
-        buy.bought = new bool[2];
-        buy.id = 0;
-        buy.colorPicker = preview;
-        buy.colorCount = 300;
-        buy.gm = gm;
-        buy.cP = picker;
-        buy.MyCoin = Img("Coin", tile).gameObject;
+        Sprite[] skinSprites = { new Sprite(), new Sprite() };
+        for (int i = 0; i < skins.Length; i++)
+        {
+            GameObject tile = Img("SkinTile" + i, shop).gameObject;
+            viewBuy buy = Add<viewBuy>(tile);
+            buy.spArray = skinSprites;
+            buy.textureArray = skins;
+            buy.horseView = beeMaterial;
+            buy.textureCount = new int[] { 500, 1500 };
+            buy.bought = new bool[2];
+            buy.id = i;
+            buy.colorPicker = preview;
+            buy.colorCount = 300;
+            buy.gm = gm;
+            buy.cP = picker;
+            buy.MyCoin = Img("Coin", tile).gameObject;
+        }
 
         FadeRed fadeRed = Fade("FadeRed", canvas, new Color(1, 0, 0, 0), 0.6f, 2);
         FadeRed fadeDeath = Fade("FadeDeath", canvas, new Color(0, 0, 0, 0), 1, 0.5f);

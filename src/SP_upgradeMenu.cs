@@ -124,6 +124,8 @@ public class SP_upgradeMenu : MonoBehaviour {
         playerController.runSpeed_multiplier = 1 + (PlayerPrefs.GetInt("Skill_1_lvl") / MAXUPGRADE);
        var buttons = FindObjectsOfType<btnCd>();
         foreach (var btn in buttons) {
+            // Each Dash level takes a twentieth off a skill cooldown; the sting keeps its own.
+            if (btn != StingBehaviour.Instance.coolDownButton) btn.CD_multiplier = 1 - PlayerPrefs.GetInt("Skill_2_lvl") / (2 * MAXUPGRADE);
         }
     }
 
@@ -152,9 +154,9 @@ public class SP_upgradeMenu : MonoBehaviour {
 		// Each point costs 1000 currency; the analytics event below is sent even when the purchase
 		// fails.
 		if(gameManager.playerInfo.xpCurrency >= 1000){
+			gameManager.playerInfo.xpCurrency -= 1000;
 			LvlUP ();
 			UpdateWindow ();
-			gameManager.playerInfo.xpCurrency -= 1000;						
 		}
 
 		FindObjectOfType<LANRIDORFlurry> ().pSetEventStr ("Buy Exp for money");

@@ -97,7 +97,7 @@ public class UpgradeManager : MonoBehaviour {
 		GetComponent<PlayerController> ().healthMax = 100 + Mathf.RoundToInt(100 * healthLvl);
 		GetComponent<PlayerController> ().foodMax = 100 + Mathf.RoundToInt(100 * foodLvl);
 		GetComponent<PlayerController> ().energyMax = 100 + Mathf.RoundToInt(100 * agilityLvl);
-		GetComponent<PlayerController> ().dmg_multiplier = ( 1f + PlayerPrefs.GetInt ( "Skill_0_lvl" , 0 ) / 10f ) * ( 1 + PlayerPrefs.GetInt ( "Horn" , 0 ) );
+		GetComponent<PlayerController> ().dmg_multiplier = ( 1f + PlayerPrefs.GetInt ( "Skill_0_lvl" , 0 ) / 10f ) * ( 1 + Horn );
 
 		PlayerPrefs.SetInt("healthLvl", healthLvl);
 		PlayerPrefs.SetInt("agilityLvl", agilityLvl);

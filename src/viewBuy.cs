@@ -21,8 +21,9 @@ public class viewBuy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GetComponent<Image> ().sprite = spArray [id];
-		// Only the coin icon comes back from PlayerPrefs; bought[] does not.
+		// A skin bought before comes back from PlayerPrefs: owned, its coin icon hidden.
 		if(PlayerPrefs.HasKey("CustomSkinCoin"+id)){
+			bought[id] = true;
 			MyCoin.SetActive(false);
 		}
 	}

@@ -12,7 +12,12 @@ public class ShopAndEndTests : SceneTest
         PlayerPrefs.SetInt("xpCurrency", coins);
         PlayerPrefs.SetInt("LevelCurrent", level);
         StartGame();
-        shop = Find<viewBuy>();
+        shop = Tile(0);
+    }
+
+    static viewBuy Tile(int id)
+    {
+        return GameObject.Find("SkinTile" + id).GetComponent<viewBuy>();
     }
 
     static string Text(string name)
@@ -21,26 +26,35 @@ public class ShopAndEndTests : SceneTest
     }
 
     [Fact]
-    public void BuyingASkinPaysOnceDressesTheBeeAndIsRemembered()
+    public void BuyingEachSkinPaysOnceDressesTheBeeAndIsRemembered()
     {
-        StartWith(600);
+        StartWith(2100);
         Material bee = GameObject.Find("Bee").GetComponent<SkinnedMeshRenderer>().material;
         shop.buyTexture();
         Host.Step();
         Assert.Same(shop.textureArray[0], bee.mainTexture);
-        Assert.Equal(100, gm.playerInfo.xpCurrency);
-        Assert.Equal("100", Text("ShopCoins"));
+        Assert.Equal(1600, gm.playerInfo.xpCurrency);
+        Assert.Equal("1600", Text("ShopCoins"));
         Assert.False(shop.MyCoin.activeSelf);
+        Assert.True(Tile(1).MyCoin.activeSelf);
         Assert.Equal(1, pc.currentHair);
 
         bee.mainTexture = null;
         shop.buyTexture();
         Assert.Same(shop.textureArray[0], bee.mainTexture);
-        Assert.Equal(100, gm.playerInfo.xpCurrency);
+        Assert.Equal(1600, gm.playerInfo.xpCurrency);
 
         gm.LevelRestart();
         Host.Step();
-        Assert.False(Find<viewBuy>().MyCoin.activeSelf);
+        gm = GameManager.Instance;
+        Tile(0).buyTexture();
+        Assert.False(Tile(0).MyCoin.activeSelf);
+        Assert.Equal(1600, gm.playerInfo.xpCurrency);
+        shop = Tile(1);
+        shop.buyTexture();
+        Assert.Same(shop.textureArray[1], shop.horseView.mainTexture);
+        Assert.Equal(100, gm.playerInfo.xpCurrency);
+        Assert.False(shop.MyCoin.activeSelf);
     }
 
     [Fact]

@@ -22,6 +22,15 @@ public class UpgradeTests : SceneTest
         return sp;
     }
 
+    float HitSpider()
+    {
+        BotController spider = GameObject.Find("BotSpider").GetComponent<BotController>();
+        spider.transform.position = new Vector3(0, 1, 1.5f);
+        Host.Step();
+        pc.PlayerAttack();
+        return spider.healthCurrent;
+    }
+
     [Fact]
     public void CoinsBuyAStatLevelAndASkillThatStayAfterReload()
     {
@@ -70,33 +79,41 @@ public class UpgradeTests : SceneTest
         Assert.Equal(30000, gm.playerInfo.xpCurrency);
 
         um.UpgradeButton("Horn");
+        Assert.Equal(2f, pc.dmg_multiplier);
+        Assert.Equal(40 - 20f, HitSpider(), 3);
         um.UpgradeButton("Horn");
         um.UpgradeButton("s3");
         um.UpgradeButton("s3");
         Assert.Equal(30000 - 10000 - 3000, gm.playerInfo.xpCurrency);
-        Assert.Equal(2f, pc.dmg_multiplier);
         Assert.True(um.btnSearch.activeSelf);
     }
 
     [Fact]
-    public void DamagePointHitsHarderAndShortensTheStingCooldown()
+    public void DamagePointHitsHarderDashPointShortensSkillCooldownsNotTheSting()
     {
-        PlayerPrefs.SetInt("AvailableSkillPoints", 1);
+        PlayerPrefs.SetInt("AvailableSkillPoints", 2);
+        PlayerPrefs.SetInt("skillHeal", 1);
         Begin(0);
         SP_upgradeMenu sp = OpenWindow();
-        Assert.Equal("Available Skill Points (SP): 1", sp.Text_AvailableSkillPoints.text);
+        Assert.Equal("Available Skill Points (SP): 2", sp.Text_AvailableSkillPoints.text);
         Assert.True(sp.Button_UpgradeDamage.interactable);
         sp.BTN_UpgradeSkill(0);
-        Assert.Equal("Available Skill Points (SP): 0", sp.Text_AvailableSkillPoints.text);
+        Assert.Equal("Available Skill Points (SP): 1", sp.Text_AvailableSkillPoints.text);
         Assert.Equal("2 SP", sp.Text_SpNeedDamage.text);
         Assert.False(sp.Button_UpgradeDamage.interactable);
 
-        BotController spider = GameObject.Find("BotSpider").GetComponent<BotController>();
-        spider.transform.position = new Vector3(0, 1, 1.5f);
-        Host.Step();
-        pc.PlayerAttack();
-        Assert.Equal(40 - 11f, spider.healthCurrent, 3);
+        Assert.Equal(40 - 11f, HitSpider(), 3);
         btnCd cd = Find<StingBehaviour>().coolDownButton;
+        cd.SetTimer(60);
+        Assert.Equal(28f, cd.startTimer, 3);
+
+        pc.player.transform.position = GameObject.Find("BotHuman").transform.position + new Vector3(0, 0, 4);
+        Host.Step();
+        Assert.True(cd.gameObject.activeInHierarchy);
+        sp.BTN_UpgradeSkill(2);
+        btnCd heal = pc.btnHeal.GetComponentInChildren<btnCd>();
+        heal.SetTimer(20);
+        Assert.Equal(19f, heal.startTimer, 3);
         cd.SetTimer(60);
         Assert.Equal(28f, cd.startTimer, 3);
     }
@@ -114,6 +131,7 @@ public class UpgradeTests : SceneTest
 
         sp.BTN_BuyExp();
         Assert.Equal(0, gm.playerInfo.xpCurrency);
+        Assert.Equal(0, PlayerPrefs.GetInt("xpCurrency"));
         Assert.True(sp.Button_UpgradeHerd.interactable);
         sp.BTN_UpgradeSkill(3);
         Assert.Equal(1, gm.playerInfo.allyAmount);
