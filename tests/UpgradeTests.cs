@@ -24,9 +24,7 @@ public class UpgradeTests : SceneTest
 
     float HitSpider()
     {
-        BotController spider = GameObject.Find("BotSpider").GetComponent<BotController>();
-        spider.transform.position = new Vector3(0, 1, 1.5f);
-        Host.Step();
+        BotController spider = Put(GameObject.Find("BotSpider"), 1.5f).GetComponent<BotController>();
         pc.PlayerAttack();
         return spider.healthCurrent;
     }
