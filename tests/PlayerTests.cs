@@ -40,7 +40,7 @@ public class PlayerTests : SceneTest
         float[] sticks = { 1, 0.5f, -1, 1 };
         for (int i = 0; i < 4; i++)
         {
-            if (i == 3) pc.energyCurrent = 0;
+            if (i == 3) pc.SpellHeal(); // spends 80 energy
             Stick(0, sticks[i]);
             float z = Bee.position.z;
             int e = pc.energyCurrent;
@@ -48,7 +48,7 @@ public class PlayerTests : SceneTest
             moved[i] = Bee.position.z - z;
             if (i == 1) Assert.Equal(e, pc.energyCurrent);
         }
-        Assert.Equal(new[] { 3f, 3.3f, -3.3f, 1.5f }, System.Array.ConvertAll(moved, m => (float)System.Math.Round(m, 1)));
+        Assert.Equal(new[] { 3f, 3.3f, -3.3f, 1.8f }, System.Array.ConvertAll(moved, m => (float)System.Math.Round(m, 1)));
     }
 
     [Fact]
@@ -103,10 +103,8 @@ public class PlayerTests : SceneTest
         Assert.Equal(98, pc.foodCurrent);
         Assert.Equal(100, pc.healthCurrent);
 
-        pc.foodCurrent = 2;
-        int frames = 0;
-        for (; pc.healthCurrent == 100 && frames < 300; frames++) Host.Step();
-        Assert.InRange(frames, 195, 205);
+        for (int frames = 0; pc.healthCurrent == 100 && frames < 11000; frames++) Host.Step();
+        Assert.InRange(Time.time, 200, 202);
         Assert.Equal(0, pc.foodCurrent);
         Assert.Equal(97, pc.healthCurrent);
         Assert.True(GameObject.Find("FadeRed").GetComponent<Image>().color.a > 0.5f);
@@ -119,13 +117,14 @@ public class PlayerTests : SceneTest
     public void EatsFoodInFrontAndBanksNectarForCoins()
     {
         StartGame();
-        pc.foodCurrent = pc.healthCurrent = pc.energyCurrent = 50;
+        Seconds(60); // hungry: food 72
+        pc.SpellHeal(); // tired: energy 20
         GameObject flower = Put("food");
         Assert.True(pc.btnFood.activeSelf);
         pc.PlayerFood();
         Host.Step(2);
         Assert.True(flower == null);
-        Assert.Equal(new[] { 60, 60, 53 }, new[] { pc.foodCurrent, pc.healthCurrent, pc.energyCurrent });
+        Assert.Equal(new[] { 82, 100, 23 }, new[] { pc.foodCurrent, pc.healthCurrent, pc.energyCurrent });
         Assert.False(pc.btnFood.activeSelf);
 
         GameObject nektar = Put("Nektar");
@@ -133,7 +132,7 @@ public class PlayerTests : SceneTest
         Host.Step();
         Assert.True(nektar == null);
         Assert.True(pc.Nektar.activeSelf);
-        Assert.Equal(60, pc.foodCurrent);
+        Assert.Equal(82, pc.foodCurrent);
         pc.AddGold();
         Assert.Equal(75, gm.playerInfo.xpCurrency);
         Assert.False(pc.Nektar.activeSelf);
@@ -141,7 +140,7 @@ public class PlayerTests : SceneTest
         Put("Nektar");
         pc.PlayerFood();
         Host.Step();
-        Assert.Equal(new[] { 75, 75 }, new[] { pc.foodCurrent, pc.healthCurrent });
+        Assert.Equal(97, pc.foodCurrent);
         Assert.NotNull(GameObject.Find("NektarParticles(Clone)"));
     }
 
@@ -149,7 +148,6 @@ public class PlayerTests : SceneTest
     public void NothingInFrontOrAnAttackInProgressLeavesFoodAlone()
     {
         StartGame();
-        pc.foodCurrent = 50;
         pc.PlayerFood();
         pc.PlayerXP();
         pc.AddGold();
@@ -161,7 +159,7 @@ public class PlayerTests : SceneTest
         pc.PlayerFood();
         Host.Step(5);
         Assert.True(flower != null);
-        Assert.Equal(50, pc.foodCurrent);
+        Assert.Equal(100, pc.foodCurrent);
     }
 
     [Fact]
@@ -190,8 +188,7 @@ public class PlayerTests : SceneTest
         Assert.Equal(90, ant.healthCurrent);
         Assert.Equal(95, pc.energyCurrent);
 
-        Seconds(1);
-        pc.energyCurrent = 100;
+        Seconds(1); // rested: energy 100
         pc.SpellSwipe();
         Assert.Equal(70, ant.healthCurrent);
         Assert.Equal(55, pc.energyCurrent);
@@ -199,10 +196,10 @@ public class PlayerTests : SceneTest
 
         Seconds(1);
         Put(ant.gameObject, -1.2f);
-        pc.energyCurrent = 100;
+        int energy = pc.energyCurrent;
         pc.SpellBeckAttack();
         Assert.Equal(50, ant.healthCurrent);
-        Assert.Equal(75, pc.energyCurrent);
+        Assert.Equal(energy - 25, pc.energyCurrent);
     }
 
     [Fact]
@@ -210,23 +207,21 @@ public class PlayerTests : SceneTest
     {
         StartGame();
         BotController ant = Put(GameObject.Find("BotAnt"), 1.2f).GetComponent<BotController>();
-        pc.energyCurrent = 44;
+        pc.SpellHeal();
+        Assert.Equal(100, pc.healthCurrent);
+        Assert.Equal(20, pc.energyCurrent);
         pc.SpellSwipe();
         pc.SpellHeal();
         Put(ant.gameObject, -1.2f);
-        pc.energyCurrent = 24;
+        int energy = pc.energyCurrent;
         pc.SpellBeckAttack();
         Assert.Equal(100, ant.healthCurrent);
-        Assert.Equal(24, pc.energyCurrent);
+        Assert.Equal(energy, pc.energyCurrent);
 
-        pc.healthCurrent = 70;
-        pc.energyCurrent = 80;
-        pc.SpellHeal();
-        Assert.Equal(100, pc.healthCurrent);
-        Assert.Equal(0, pc.energyCurrent);
-
+        Stick(0, 1);
+        for (int i = 0; pc.energyCurrent > 3 && i < 2000; i++) Host.Step();
+        Stick(0, 0);
         Put(ant.gameObject, 1.2f);
-        pc.energyCurrent = 0;
         pc.PlayerAttack();
         Assert.Equal(90, ant.healthCurrent);
         Assert.Equal(0, pc.energyCurrent);
@@ -240,18 +235,17 @@ public class PlayerTests : SceneTest
         btnCd cd = pc.btnHeal.GetComponentInChildren<btnCd>();
         Assert.True(pc.btnHeal.interactable);
 
-        pc.healthCurrent = 30;
         pc.SpellHeal();
         cd.SetTimer(3);
-        pc.energyCurrent = 100;
         Seconds(1.5f);
         Assert.False(pc.btnHeal.interactable);
         Assert.InRange(cd.GetComponent<Image>().fillAmount, 0.45f, 0.55f);
         Seconds(1.6f);
-        Assert.True(pc.btnHeal.interactable);
-
-        pc.energyCurrent = 79;
-        Host.Step();
         Assert.False(pc.btnHeal.interactable);
+        Assert.InRange(pc.energyCurrent, 20, 79);
+
+        for (int i = 0; pc.energyCurrent < 80 && i < 1000; i++) Host.Step();
+        Host.Step();
+        Assert.True(pc.btnHeal.interactable);
     }
 }

@@ -68,8 +68,12 @@ namespace UnityEngine
 
         static List<Collider> Active()
         {
-            return Host.Objects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();
+            List<Collider> all = new List<Collider>();
+            foreach (GameObject g in Host.Objects())
+                if (g.activeInHierarchy)
+                    foreach (Component c in g.components)
+                        if (c is Collider && !c.destroyed && ((Collider)c).enabled) all.Add((Collider)c);
+            return all;
         }
 
         static bool Overlap(Collider a, Collider b)
