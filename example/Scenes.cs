@@ -474,14 +474,17 @@ public static class Scenes
         Add<iAmYourMarck>(bossMark);
         Add<lookatCam>(bossMark);
 
-        BotController human = Creature("BotHuman", bots, new Vector3(-15, 1, 20), BotType.Human, 0.5f, 50);
-        Add<Animator>(Obj("Model", human.gameObject));
-        GameObject wasp = Obj("WaspTrigger", human.gameObject);
-        SphereCollider waspCollider = Add<SphereCollider>(wasp);
-        waspCollider.isTrigger = true;
-        waspCollider.radius = 3;
-        Add<AudioSource>(wasp);
-        Add<HumanWaspTrigger>(wasp).waspTimer = new WaspTimer();
+        foreach (Vector3 at in new[] { new Vector3(-15, 1, 20), new Vector3(25, 1, -15) })
+        {
+            BotController human = Creature("BotHuman", bots, at, BotType.Human, 0.5f, 50);
+            Add<Animator>(Obj("Model", human.gameObject));
+            GameObject wasp = Obj("WaspTrigger", human.gameObject);
+            SphereCollider waspCollider = Add<SphereCollider>(wasp);
+            waspCollider.isTrigger = true;
+            waspCollider.radius = 3;
+            Add<AudioSource>(wasp);
+            Add<HumanWaspTrigger>(wasp).waspTimer = new WaspTimer();
+        }
 
         AllyBee("NeutralBee", new Vector3(12, 0.2f, -10), skins);
 

@@ -52,6 +52,18 @@ public class AllyTests : SceneTest
         Assert.Equal("2", sting.stingedText.text);
         Assert.Equal(70, gm.playerInfo.xpCurrency);
         Assert.Equal(1, PlayerPrefs.GetInt("AvailableSkillPoints"));
+
+        // The third sting, at the other human, asks for an ad 5 s later; its flight ends after 20 s.
+        human = Find<HumanWaspTrigger>().bot;
+        Place(human.transform, 2);
+        sting.Sting();
+        Seconds(4.7f);
+        Assert.Equal(0, gm.gb.requests);
+        Seconds(1);
+        Assert.Equal(1, gm.gb.requests);
+        Assert.True(human.mustRun);
+        Seconds(15);
+        Assert.False(human.mustRun);
     }
 
     [Fact]
@@ -76,24 +88,6 @@ public class AllyTests : SceneTest
         for (int i = 0; i < 650 && human.state != BotState.Run; i++) Place(human.transform, 2);
         Assert.Equal(BotState.Run, human.state);
         Assert.Equal(0, gm.playerInfo.XP);
-    }
-
-    [Fact]
-    public void EveryThirdStingShowsAnAdAndTheFleeEndsAfter20Seconds()
-    {
-        StartSting();
-        pc.currentSting = 2;
-        Place(human.transform, 2);
-        sting.Sting();
-        Seconds(1.2f);
-        int ads = Find<GBNHZshow>().requests;
-        Seconds(3.5f);
-        Assert.Equal(ads, Find<GBNHZshow>().requests);
-        Seconds(1);
-        Assert.Equal(ads + 1, Find<GBNHZshow>().requests);
-        Assert.True(human.mustRun);
-        Seconds(15);
-        Assert.False(human.mustRun);
     }
 
     allyScript Approach(int herd)

@@ -79,7 +79,6 @@ public class CreatureTests : SceneTest
         pc.PlayerAttack();
         Host.Step();
         Place(spider, 0, -3);
-        spider.currentTimeText = 0;
         Host.Step();
         Assert.Equal(99, pc.player.GetComponent<AddXP>().Healht);
         Assert.True(gm.TextTowerAttack.activeSelf);

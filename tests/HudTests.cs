@@ -24,7 +24,7 @@ public class HudTests : SceneTest
     {
         StartPaused();
         Radar radar = Find<Radar>();
-        Assert.Equal(5, pc.animals.Length);
+        Assert.Equal(6, pc.animals.Length);
         for (int i = 0; i < pc.animals.Length; i++)
         {
             Vector3 s = pc.animals[i].transform.position - pc.player.transform.position;
@@ -32,7 +32,7 @@ public class HudTests : SceneTest
             Assert.Equal(enemy ? Color.red : Color.yellow, radar.gr[i].GetComponent<Image>().color);
             Assert.Equal(new Vector3(s.x, s.z, 0), radar.gr[i].transform.localPosition);
         }
-        Assert.Equal(Hidden, radar.gr[5].GetComponent<Image>().color);
+        Assert.Equal(Hidden, radar.gr[6].GetComponent<Image>().color);
         Assert.Equal(180, Obj("MapArrow").eulerAngles.y, 3);
 
         pc.animals[0].transform.position = new Vector3(60, 1, 40);

@@ -128,13 +128,17 @@ public class ShopAndEndTests : SceneTest
         gm.LevelNext();
         Host.Step();
         gm = GameManager.Instance;
+        pc = gm.GetComponent<PlayerController>();
         Assert.Equal(10, gm.playerInfo.LevelCurrent);
 
-        gm.playerInfo.xpCurrency = 250;
+        Put("Nektar");
+        pc.PlayerXP();
+        Host.Step();
+        pc.AddGold();
         gm.LevelRestart();
         Host.Step();
         Assert.Equal(10, GameManager.Instance.playerInfo.LevelCurrent);
-        Assert.Equal(250, GameManager.Instance.playerInfo.xpCurrency);
+        Assert.Equal(75, GameManager.Instance.playerInfo.xpCurrency);
 
         Time.timeScale = 0;
         GameManager.Instance.LoadMenu(0);
@@ -145,19 +149,32 @@ public class ShopAndEndTests : SceneTest
         Assert.False(Find<MenuManager>().locked[9].activeSelf);
     }
 
+    // A creature hurt in front of the bee bites it until it dies.
+    void BittenToDeath()
+    {
+        Put(GameObject.Find("BotAnt"));
+        pc.PlayerAttack();
+        for (int i = 0; i < 100 && gm.gameState != GameManager.GameState.Lose; i++) Seconds(1);
+    }
+
     [Fact]
-    public void DeathShowsTheLoseScreenAndAPaidNewLifeRespawns()
+    public void DeathShowsTheLoseScreenAndOnlyAPaidNewLifeRespawns()
     {
         StartWith(1000);
         pc.player.transform.position = new Vector3(5, 1, 5);
-        pc.healthCurrent = 0;
-        Host.Step();
+        BittenToDeath();
         Assert.Equal(GameManager.GameState.Lose, gm.gameState);
         Assert.True(gm.screenLose.activeSelf);
         Assert.False(gm.screenGame.activeSelf);
         Assert.Equal("1300", gm.totemMoney.text);
         Assert.Equal("1000", Text("LoseMoney"));
         Assert.Equal(1, gm.gb.requests);
+
+        pc.NewLife();
+        Seconds(2);
+        Assert.Equal(1000, gm.playerInfo.xpCurrency);
+        Assert.True(pc.healthCurrent <= 0);
+        Assert.Equal(GameManager.GameState.Lose, gm.gameState);
 
         gm.playerInfo.xpCurrency += 300; // coins bought on the lose screen
         pc.NewLife();
@@ -172,22 +189,7 @@ public class ShopAndEndTests : SceneTest
         Seconds(4);
         Assert.False(pc.FadeDeath.GetComponent<Image>().enabled);
         Assert.Single(Find<LANRIDORFlurry>().events);
-        pc.healthCurrent = 0;
-        Host.Step();
-        Assert.True(gm.screenLose.activeSelf);
-    }
-
-    [Fact]
-    public void NewLifeWithoutEnoughCoinsChangesNothing()
-    {
-        StartWith(1000);
-        pc.healthCurrent = 0;
-        Host.Step();
-        pc.NewLife();
-        Seconds(2);
-        Assert.Equal(1000, gm.playerInfo.xpCurrency);
-        Assert.Equal(0, pc.healthCurrent);
-        Assert.Equal(GameManager.GameState.Lose, gm.gameState);
+        BittenToDeath();
         Assert.True(gm.screenLose.activeSelf);
     }
 }

@@ -58,10 +58,11 @@ public class UpgradeTests : SceneTest
     {
         Begin(199);
         foreach (string name in new[] { "hp", "ag", "fd", "xx" }) um.UpgradeButton(name);
-        gm.playerInfo.xpCurrency = 20000;
+        Assert.Equal(199, gm.playerInfo.xpCurrency);
+        Assert.Equal(0, um.healthLvl + um.agilityLvl + um.foodLvl);
+        Begin(20000);
         foreach (string name in new[] { "s1", "s2", "s3", "Horn" }) um.UpgradeButton(name);
         Assert.Equal(20000, gm.playerInfo.xpCurrency);
-        Assert.Equal(0, um.healthLvl + um.agilityLvl + um.foodLvl);
         Assert.False(um.btnHeal.activeSelf || um.btnSwipe.activeSelf || um.btnSearch.activeSelf);
         Assert.Equal(1f, pc.dmg_multiplier);
     }

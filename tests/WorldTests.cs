@@ -20,7 +20,7 @@ public class WorldTests : SceneTest
     public void SpawnPointsFillTheRingWithOneFlowerEachAndAnimalsUpToTheRadarCap()
     {
         StartGame();
-        Assert.Equal(5, GameObject.FindGameObjectsWithTag("Animal").Length);
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Animal").Length);
         Seconds(3);
         Assert.Equal(Find<Radar>().gr.Length, GameObject.FindGameObjectsWithTag("Animal").Length);
         foreach (SpawnBot point in Object.FindObjectsOfType<SpawnBot>())
