@@ -804,9 +804,10 @@ public class PlayerController : MonoBehaviour
         }
         // A full XP bar (250 + PLEVEL * 250, as GameManager fills it) raises the level; what is
         // left over starts the next one.
-        if (gm.playerInfo.XP >= 250 + GetPLEVEL() * 250)
+        int xpNeeded = 250 + GetPLEVEL() * 250;
+        if (gm.playerInfo.XP >= xpNeeded)
         {
-            gm.playerInfo.XP -= 250 + GetPLEVEL() * 250;
+            gm.playerInfo.XP -= xpNeeded;
             SetPLEVEL(GetPLEVEL() + 1);
         }
         counterLEVEL.text = gm.playerInfo.PLEVEL.ToString();
