@@ -238,7 +238,7 @@ public class BotController : MonoBehaviour {
 				} else if (botTypeInt == BEATLE) {
 					anim.Play ("Mouve");
 				} else if (botTypeInt == ANT) {
-					anim.Play ("Mivue");
+					anim.Play ("Muvie");
 				}
 			}  
 			//бежать

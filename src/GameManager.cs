@@ -219,6 +219,7 @@ public class GameManager : MonoBehaviour {
 
 		SavePlayerData();
 		gameState = GameState.Win;
+		isPause = true;
 		Time.timeScale = 0f;
 		screenGame.SetActive ( false );
 		screenWin.SetActive ( true );

@@ -34,7 +34,7 @@ public class Optimizer : MonoBehaviour {
 	void  Update() {
 		if(on) {
 		// With 100 objects and steps 10, each object is checked every 10 frames.
-		for(int i=1;i<=steps;i++) {
+		for(int i=1;i<=steps && g.Length>0;i++) {
 			x++;
 			if(x>=g.Length)
 				x=0;

@@ -939,9 +939,10 @@ public class PlayerController : MonoBehaviour
 
     public void NewLife()
     {
-        // Coins are taken immediately; the respawn follows 1.2 s later.
-        if (GameManager.Instance.playerInfo.xpCurrency >= scoresToNewLife)
+        // Coins are taken immediately, once per death; the respawn follows 1.2 s later.
+        if (gm.gameState == GameManager.GameState.Lose && GameManager.Instance.playerInfo.xpCurrency >= scoresToNewLife)
         {
+            gm.gameState = GameManager.GameState.Pause;
             GameManager.Instance.playerInfo.xpCurrency -= scoresToNewLife;
             StartCoroutine(death());
         }
@@ -1018,6 +1019,7 @@ public class PlayerController : MonoBehaviour
             GameManager.Instance.bntGold.SetActive(false);
             if (countAds >= 4)
             {
+                GameObject.Find("GBNHZshow").GetComponent<GBNHZshow>().ShowNow();
                 countAds = 0;
             }
         }

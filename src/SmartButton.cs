@@ -70,8 +70,8 @@ public class SmartButton : Control
 				buttonState = ButtonState.Stay;
 			}
 		} else {
-			// With no touches the state falls to Up every frame, not back to Normal.
-			buttonState = ButtonState.Up;
+			// A touch that has just ended gives Up for one frame, then the button is Normal.
+			buttonState = (buttonState == ButtonState.Down || buttonState == ButtonState.Stay) ? ButtonState.Up : ButtonState.Normal;
 		}
 	}
 	

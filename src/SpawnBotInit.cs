@@ -31,9 +31,8 @@ public class SpawnBotInit : MonoBehaviour {
 
     private void Awake() {
         if (VillageCenter != null) {
-            // The collider radius is stored without squaring, but SpawnBot compares it with a
-            // squared distance.
-            VillageRadiusSqr = (VillageCenter.gameObject.GetComponent<SphereCollider>()).radius;
+            // Squared, as SpawnBot compares it with a squared distance.
+            VillageRadiusSqr = (VillageCenter.gameObject.GetComponent<SphereCollider>()).radius * (VillageCenter.gameObject.GetComponent<SphereCollider>()).radius;
             VillageCenter.GetComponent<SphereCollider>().enabled = false;
         }
     }

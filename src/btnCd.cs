@@ -43,7 +43,7 @@ public class btnCd : MonoBehaviour {
 				button.interactable=false;
 			}
 		}
-		// Before the first SetTimer, startTimer is 0 and the fill is 0/0.
-		GetComponent<Image>().fillAmount=(timer/startTimer);
+		// Before the first SetTimer, or after SetTimer(0), startTimer is 0 and the fill is empty.
+		GetComponent<Image>().fillAmount=startTimer>0 ? (timer/startTimer) : 0f;
 	}
 }

@@ -232,5 +232,7 @@ public class HudTests : SceneTest
         Host.touches.Clear();
         Host.Step();
         Assert.Equal(SmartButton.ButtonState.Up, fly.buttonState);
+        Host.Step();
+        Assert.Equal(SmartButton.ButtonState.Normal, fly.buttonState);
     }
 }

@@ -103,6 +103,7 @@ public class ShopAndEndTests : SceneTest
         pc.WINWIN();
         Host.Step();
         Assert.Equal(GameManager.GameState.Win, gm.gameState);
+        Assert.Equal(0f, Time.timeScale);
         Assert.True(gm.screenWin.activeSelf);
         Assert.False(gm.screenGame.activeSelf);
         Assert.Null(GameObject.Find("GameMenu"));
