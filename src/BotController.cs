@@ -107,7 +107,7 @@ public class BotController : MonoBehaviour {
 		// damages its AddXP health instead; its follow range becomes effectively unlimited and its
 		// attack range triples before squaring.
 		if(Random.Range(0,100)>=80){
-			trPlayer=GameObject.Find("Player").GetComponent<Transform>().transform;	
+			trPlayer=GameObject.Find("Player").transform;	
 			distToAttack*=3;
 			distToFollow=99999;
 			addXp=GameObject.Find("Player").GetComponent<AddXP>();
@@ -526,7 +526,7 @@ public class BotController : MonoBehaviour {
         RaycastHit hit;
         // A 2-unit probe at chest height; the angle between the hit normal and the creature's
         // right decides the turn direction.
-        if (Physics.Raycast(ray, out hit, 2.0f, (int)raycastLayerMask))
+        if (Physics.Raycast(ray, out hit, 2.0f, raycastLayerMask))
         {
             float angle = Vector3.Angle(hit.normal, transform.right);
             // Vector3.Angle returns 0..180, so the tests above 180 never match.

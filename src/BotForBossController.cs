@@ -58,7 +58,7 @@ public class BotForBossController : MonoBehaviour {
     // Use this for initialization
     void Awake () {
         gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-        trPlayer = GameObject.Find("Player").GetComponent<Transform>().transform;
+        trPlayer = GameObject.Find("Player").transform;
         trThis = transform;
         plc = GameObject.Find("GameManager").GetComponent<PlayerController>();
 

@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour {
 		GameObject[] ts = GameObject.FindGameObjectsWithTag ("Nektar");
 		foreach (GameObject tower in ts) {
 			if (tower != null) {
-				GameObject obj = (GameObject)Instantiate (nektarMark);
+				GameObject obj = Instantiate (nektarMark);
 				obj.transform.parent = tower.transform;
 				// Puts the mark 30 units above each tagged object's pivot, in that object's local
 				// space.

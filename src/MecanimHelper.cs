@@ -71,9 +71,8 @@ public class MecanimHelper : MonoBehaviour {
 	/// </summary>
 	IEnumerator ChangeAnimState(AnimToSet animToSet, float time){
 		yield return new WaitForSeconds(time);
-		AnimToSet anim = animToSet;
-		if(anim.animator != null){
-			anim.animator.SetBool(anim.name, anim.boolValue);
+		if(animToSet.animator != null){
+			animToSet.animator.SetBool(animToSet.name, animToSet.boolValue);
 		}
 	}
 	#endregion

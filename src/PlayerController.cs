@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -894,17 +893,13 @@ public class PlayerController : MonoBehaviour
         trforlocalscale = trForward.localScale;
 
         //для Систем врагов
-        List<GameObject> gos = new List<GameObject>();
-
         // Only objects tagged Animal at load are tracked. Radar pairs each entry with the blip at
         // the same index, so creatures spawned later never appear.
-        gos.AddRange(GameObject.FindGameObjectsWithTag("Animal"));
-
-        animals = gos.ToArray();
+        animals = GameObject.FindGameObjectsWithTag("Animal");
 
         player.GetComponent<Rigidbody>().useGravity = true;
 
-        gm = base.GetComponent<GameManager>();
+        gm = GetComponent<GameManager>();
         anim = GameObject.Find("Bee").GetComponent<Animation>();
         rbpl = player.GetComponent<Rigidbody>();
         animstate = 0;

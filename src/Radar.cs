@@ -22,7 +22,7 @@ public class Radar : MonoBehaviour
 
     void Update()
     {
-        a = pltr.transform.rotation.eulerAngles.y;
+        a = pltr.rotation.eulerAngles.y;
         // Turning the radar with the player's yaw keeps the player's facing at the top.
         transform.rotation = Quaternion.Euler(0, 0, a);
 

@@ -80,10 +80,10 @@ public class SP_upgradeMenu : MonoBehaviour {
         HerdMaxAmount.text = UpgradeLevel_Herd.ToString();
 
         // Bars fill linearly: level 4 of 10 gives a fill of 0.4.
-        Bar_Damage.fillAmount = (float)UpgradeLevel_Damage / MAXUPGRADE;
-        Bar_Speed.fillAmount = (float)UpgradeLevel_Speed / MAXUPGRADE;
-        Bar_Dash.fillAmount = (float)UpgradeLevel_Dash / MAXUPGRADE;
-        Bar_Herd.fillAmount = (float)UpgradeLevel_Herd / MAXUPGRADE;
+        Bar_Damage.fillAmount = UpgradeLevel_Damage / MAXUPGRADE;
+        Bar_Speed.fillAmount = UpgradeLevel_Speed / MAXUPGRADE;
+        Bar_Dash.fillAmount = UpgradeLevel_Dash / MAXUPGRADE;
+        Bar_Herd.fillAmount = UpgradeLevel_Herd / MAXUPGRADE;
 
         // A button is enabled only when points strictly exceed the current level, which is the
         // same as having at least level+1 points to pay for the next one.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// A spawn point: it picks a weighted random entry allowed for its area and spawns an animal or a
@@ -122,7 +121,7 @@ public class SpawnBot : MonoBehaviour {
 
         if (!botToSpawn.isFoodOrWater) {
 
-            plc.animals = new List<GameObject>((GameObject.FindGameObjectsWithTag("Animal"))).ToArray();
+            plc.animals = GameObject.FindGameObjectsWithTag("Animal");
 
             // Animals spawn only while fewer than max are tagged Animal, and only when isSpawn is
             // set, at most once per SpawnTimerMax.
@@ -140,7 +139,7 @@ public class SpawnBot : MonoBehaviour {
                 
                 if (isSpawn) {
                     isSpawn = false;
-                    g = Instantiate(botToSpawn.prefab, transform.position, Quaternion.Euler(0, UnityEngine.Random.Range(0.0f, 360.0f), 0)) as GameObject;
+                    g = Instantiate(botToSpawn.prefab, transform.position, Quaternion.Euler(0, UnityEngine.Random.Range(0.0f, 360.0f), 0));
                     g.transform.SetParent(trBots);
                     g.name = botToSpawn.prefab.name;
                     return;
@@ -177,7 +176,7 @@ public class SpawnBot : MonoBehaviour {
                 Vector3 p = transform.position;
                 
                 // Food and water are loaded by name from Resources, not from the prefab field.
-                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, p, Quaternion.Euler(0, UnityEngine.Random.Range(0, 359), 0)) as GameObject;
+                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, p, Quaternion.Euler(0, UnityEngine.Random.Range(0, 359), 0));
                 g.transform.SetParent(trBots);
                 g.name = botToSpawn.NameInResources;
                 return;

@@ -141,7 +141,7 @@ public class StingBehaviour : MonoBehaviour
         forward.y = 0;
         playerTransform.forward = forward.normalized;
         t = 0;
-        startPos = playerTransform.position - 1*playerTransform.forward;
+        startPos = playerTransform.position - playerTransform.forward;
         while (t <= stingTime)
         {
             t += Time.deltaTime;

@@ -198,7 +198,7 @@ public class UpgradeManager : MonoBehaviour {
 			healthLvl +=1;
 			SavePP();
 			// Refills the current value to the maximum SavePP has just raised.
-			GetComponent<GameManager>().GetComponent<PlayerController>().healthCurrent = GetComponent<GameManager>().GetComponent<PlayerController>().healthMax ;
+			GetComponent<PlayerController>().healthCurrent = GetComponent<PlayerController>().healthMax ;
 		}
 	}
 	
@@ -207,7 +207,7 @@ public class UpgradeManager : MonoBehaviour {
 			gm.playerInfo.xpCurrency -= agilityCount;
 			agilityLvl +=1;
 			SavePP();
-			GetComponent<GameManager>().GetComponent<PlayerController>().energyCurrent = GetComponent<GameManager>().GetComponent<PlayerController>().energyMax ;
+			GetComponent<PlayerController>().energyCurrent = GetComponent<PlayerController>().energyMax ;
 		}
 	}
 	
@@ -216,7 +216,7 @@ public class UpgradeManager : MonoBehaviour {
 			gm.playerInfo.xpCurrency -= foodCount;
 			foodLvl +=1;
 			SavePP();
-			GetComponent<GameManager>().GetComponent<PlayerController>().foodCurrent = GetComponent<GameManager>().GetComponent<PlayerController>().foodMax ;
+			GetComponent<PlayerController>().foodCurrent = GetComponent<PlayerController>().foodMax ;
 		}
 	} 
 	

@@ -10,8 +10,7 @@ public class WaspTimer{
 		get{
 			// Uniform between startTime and endTime: 8 to 12 s with the defaults. Each read draws
 			// a new value.
-			float waspDelay = startTime + UnityEngine.Random.value * (endTime - startTime);
-			return waspDelay;
+			return startTime + UnityEngine.Random.value * (endTime - startTime);
 		}
 	}
 }

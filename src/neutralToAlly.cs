@@ -152,7 +152,7 @@ public class neutralToAlly : MonoBehaviour {
 						hChild.GetComponent<CapsuleCollider>().center=new Vector3(0,1.7f,0.27f);
 						hChild.tag="ally";
 						// The child spawns at an offset of 2 on X and Z from the partner.
-						GameObject asd=Instantiate(hChild,new Vector3(allyLover.transform.position.x+2,allyLover.transform.position.y,allyLover.transform.position.z+2),allyLover.transform.rotation) as GameObject;
+						Instantiate(hChild,new Vector3(allyLover.transform.position.x+2,allyLover.transform.position.y,allyLover.transform.position.z+2),allyLover.transform.rotation);
 						hChild.GetComponent<allyScript>().iAmYourChild=false;
 						hChild.GetComponent<SphereCollider>().enabled=false;
 						hChild.GetComponent<allyScript>().isAlly=false;
