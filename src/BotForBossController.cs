@@ -107,8 +107,8 @@ public class BotForBossController : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         #region
-        // Nothing updates unless the game is in state 0.
-        if ((int)gm.gameState != 0)
+        // Nothing updates unless the game is in Play.
+        if (gm.gameState != GameManager.GameState.Play)
             return;
 
         if(!isded) {
