@@ -65,7 +65,7 @@ public class BotController : MonoBehaviour {
 	private float runSpeed;
 	private float turnSpeed;
 	
-	private bool isded=false;
+	private bool isDead=false;
 	
 	private Animation anim;
 
@@ -84,8 +84,8 @@ public class BotController : MonoBehaviour {
 	private bool fly=false;
 	public bool isPlayer;
 	
-	private float ddd;
-	private float dddxy;
+	private float sqrDist;
+	private float sqrDistXZ;
 	public bool  iNeed=false;
 	
 	//Player
@@ -95,7 +95,7 @@ public class BotController : MonoBehaviour {
 	private AddXP addXp;
 	private int tmp_s;
 	private float timeAttack;
-	private float dedtimer;
+	private float deadTimer;
 	
 	void Awake()	{
 		gm=GameObject.Find("GameManager").GetComponent<GameManager>();
@@ -122,7 +122,7 @@ public class BotController : MonoBehaviour {
 	
 		trThis=transform;
 		
-		dedtimer=DEADTIMER;
+		deadTimer=DEADTIMER;
 		
 		// Health is reset here, so any healthCurrent set in the inspector is overwritten by
 		// healthMax.
@@ -313,7 +313,7 @@ public class BotController : MonoBehaviour {
 		{
 		 
 			
-			if (!isded) {
+			if (!isDead) {
 			
 				if (healthCurrent > 0) {
 					// Any damage below full health makes the creature hostile until a BotBorder
@@ -365,16 +365,16 @@ public class BotController : MonoBehaviour {
 					
 					
 					if (this.gameObject.CompareTag("Animal")) {
-									ddd = (trThis.position - trPlayer.position).sqrMagnitude;
+									sqrDist = (trThis.position - trPlayer.position).sqrMagnitude;
 									// The despawn test ignores height, while the follow test below
 									// uses full 3D distance.
-									dddxy = (new Vector3(trThis.position.x, 0, trThis.position.z) - new Vector3(trPlayer.position.x, 0, trPlayer.position.z)).sqrMagnitude;
+									sqrDistXZ = (new Vector3(trThis.position.x, 0, trThis.position.z) - new Vector3(trPlayer.position.x, 0, trPlayer.position.z)).sqrMagnitude;
 			
-									if (dddxy > DISTTODESTROYSQR && !iNeed) {
+									if (sqrDistXZ > DISTTODESTROYSQR && !iNeed) {
 										GameObject.Destroy(gameObject);
 									}
 			
-									if (ddd < distToFollow) {
+									if (sqrDist < distToFollow) {
 										// Unless iNeed is set, a creature only engages when within
 										// 1.6 units of its target's height, so it does not chase
 										// across levels.
@@ -394,7 +394,7 @@ public class BotController : MonoBehaviour {
 											
 												// Attack starts inside 75% of the squared attack
 												// range, which is about 87% of the actual distance.
-												if(ddd<(distToAttack*0.75f)) {
+												if(sqrDist<(distToAttack*0.75f)) {
 													ChangeState(AATTACK);
 												}
 												
@@ -420,18 +420,18 @@ public class BotController : MonoBehaviour {
 																}
 												
 															ChangeState(AATTACK);
-														} else if (ddd < distToAttack*0.5f) {
+														} else if (sqrDist < distToAttack*0.5f) {
 															ChangeState(AWALK);
 														}
 													}
-													if (ddd > distToAttack * 10) {
+													if (sqrDist > distToAttack * 10) {
 														ChangeState (ARUN);
 													}
 													timeAttack=1.5f;
 												} else {
 													timeAttack-=Time.deltaTime;
 												}
-												if(ddd<(distToAttack*0.75f)) {
+												if(sqrDist<(distToAttack*0.75f)) {
 													// Slows to a quarter speed near the target so it
 													// does not push through it.
 													runSpeed = speedAnimal / 4;
@@ -449,17 +449,17 @@ public class BotController : MonoBehaviour {
 									}
 									
 								} else if (this.gameObject.CompareTag("food")) {
-									ddd = (trThis.position - trPlayer.position).sqrMagnitude;
-									if (ddd > 9000 && !iNeed) {
+									sqrDist = (trThis.position - trPlayer.position).sqrMagnitude;
+									if (sqrDist > 9000 && !iNeed) {
 										GameObject.Destroy(gameObject);
 									}
 									runSpeed = speedAnimal;
 								}
 							} else if (!gameObject.CompareTag("Comp")) {
 								
-								// Runs once, since isded then skips this branch; the Comp tag
+								// Runs once, since isDead then skips this branch; the Comp tag
 								// gives neither rewards nor death handling.
-								isded=true;
+								isDead=true;
 								if (botTypeInt == SPIDER) {
 									 gm.playerInfo.XP += 35;
 									gm.playerInfo.xpCurrency += 35;
@@ -505,9 +505,9 @@ public class BotController : MonoBehaviour {
 								plc.gameObject.GetComponent<MissionManager>().killCurrent+=1;
 							}
 			} else {
-				// The corpse is removed after dedtimer runs out.
-				dedtimer-=Time.deltaTime;
-				if (dedtimer < 0) {
+				// The corpse is removed after deadTimer runs out.
+				deadTimer-=Time.deltaTime;
+				if (deadTimer < 0) {
 					GameObject.Destroy(gameObject);
 				}
 			}
@@ -560,8 +560,8 @@ public class BotController : MonoBehaviour {
 		}
 
 		if(col.gameObject.CompareTag("DeadForAnimal")) {
-				isded=true;
-				dedtimer=3;
+				isDead=true;
+				deadTimer=3;
 		}
 	}
 }

@@ -39,21 +39,21 @@ public class BotForBossController : MonoBehaviour {
 
     float runSpeed;
     float turnSpeed;
-    bool isded;
+    bool isDead;
     Animation anim;
     bool rt;
     GameManager gm;
     Vector3 tv;
     Quaternion tq;
     bool fly;
-    float ddd, dddxy;
+    float sqrDist, sqrDistXZ;
     public bool iNeed;
     Transform trPlayer;
     Transform trThis;
     PlayerController plc;
     int tmp_s;
     float timeAttack;
-    float dedtimer;
+    float deadTimer;
 
     // Use this for initialization
     void Awake () {
@@ -62,7 +62,7 @@ public class BotForBossController : MonoBehaviour {
         trThis = transform;
         plc = GameObject.Find("GameManager").GetComponent<PlayerController>();
 
-        dedtimer = DEADTIMER;
+        deadTimer = DEADTIMER;
         healthCurrent = healthMax;
         // Distances from the inspector are squared once here, so all checks compare against
         // sqrMagnitude. Awake must not run twice.
@@ -111,7 +111,7 @@ public class BotForBossController : MonoBehaviour {
         if (gm.gameState != GameManager.GameState.Play)
             return;
 
-        if(!isded) {
+        if(!isDead) {
             if(healthCurrent>0) {
                 if (healthCurrent < healthMax)
                     agressive = true;
@@ -149,14 +149,14 @@ public class BotForBossController : MonoBehaviour {
 
                 if (gameObject.CompareTag("Animal"))
                 {
-				ddd = (trThis.position - trPlayer.position).sqrMagnitude;
-				dddxy = (new Vector3(trThis.position.x, 0, trThis.position.z) - new Vector3(trPlayer.position.x, 0, trPlayer.position.z)).sqrMagnitude;
+				sqrDist = (trThis.position - trPlayer.position).sqrMagnitude;
+				sqrDistXZ = (new Vector3(trThis.position.x, 0, trThis.position.z) - new Vector3(trPlayer.position.x, 0, trPlayer.position.z)).sqrMagnitude;
 				// Bots more than 120 horizontal units from the player are removed unless iNeed is
 				// set.
-				if (dddxy > DISTTODESTROYSQR && !iNeed) {
+				if (sqrDistXZ > DISTTODESTROYSQR && !iNeed) {
 					Destroy (gameObject);
 				}
-                    if (ddd < distToFollow)
+                    if (sqrDist < distToFollow)
                     {
                         // The bot chases only when it is within 1.6 units vertically, so it does
                         // not pursue the player across different levels.
@@ -176,7 +176,7 @@ public class BotForBossController : MonoBehaviour {
                             }
 
 
-                            if (ddd < distToAttack * 0.75f)
+                            if (sqrDist < distToAttack * 0.75f)
                             {
                                 ChangeState(AATTACK);
                             }
@@ -201,14 +201,14 @@ public class BotForBossController : MonoBehaviour {
                                     }
                                     else
                                     {
-                                        if (ddd < distToAttack * 0.5f)
+                                        if (sqrDist < distToAttack * 0.5f)
                                         {
                                             ChangeState(AWALK);
                                         }
                                     }
                                 }
 
-                                if (ddd > distToAttack * 10)
+                                if (sqrDist > distToAttack * 10)
                                 {
                                     ChangeState(ARUN);
                                 }
@@ -226,7 +226,7 @@ public class BotForBossController : MonoBehaviour {
 
                             // The bot slows to a quarter of its speed when close, so it hovers
                             // instead of overshooting.
-                            if (ddd < distToAttack * 0.75f) { runSpeed = speedAnimal / 4; } else { runSpeed = speedAnimal; }
+                            if (sqrDist < distToAttack * 0.75f) { runSpeed = speedAnimal / 4; } else { runSpeed = speedAnimal; }
                         }
                         else { runSpeed = speedAnimal; }
                     }
@@ -234,8 +234,8 @@ public class BotForBossController : MonoBehaviour {
                 }
                 else if (gameObject.CompareTag("food"))
                 {
-				ddd = (trThis.position - trPlayer.position).sqrMagnitude;
-				if (ddd > 9000 && !iNeed) {
+				sqrDist = (trThis.position - trPlayer.position).sqrMagnitude;
+				if (sqrDist > 9000 && !iNeed) {
 					
 					Destroy (gameObject);
 				}
@@ -254,7 +254,7 @@ public class BotForBossController : MonoBehaviour {
                 }
 
 
-                isded = true;
+                isDead = true;
                 if (botType == SPIDER)
                 {
                     gm.playerInfo.XP += 35;
@@ -276,10 +276,10 @@ public class BotForBossController : MonoBehaviour {
                 plc.gameObject.GetComponent<MissionManager>().killCurrent++;
             }
         } else {
-            // The body stays for dedtimer seconds before removal: 30 by default, 3 after a kill
+            // The body stays for deadTimer seconds before removal: 30 by default, 3 after a kill
             // zone.
-            dedtimer -= Time.deltaTime;
-            if(dedtimer<0) {
+            deadTimer -= Time.deltaTime;
+            if(deadTimer<0) {
                 Destroy(gameObject);
             }
         }
@@ -299,8 +299,8 @@ public class BotForBossController : MonoBehaviour {
             }
 
         if (col.gameObject.CompareTag("DeadForAnimal")) {
-            isded = true;
-            dedtimer = 3;
+            isDead = true;
+            deadTimer = 3;
         }
 
         

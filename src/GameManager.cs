@@ -85,14 +85,14 @@ public class GameManager : MonoBehaviour {
 		GenerateNektarMarks ();
 	}
 	private void GenerateNektarMarks(){
-		GameObject[] ts = GameObject.FindGameObjectsWithTag ("Nektar");
-		foreach (GameObject tower in ts) {
-			if (tower != null) {
-				GameObject obj = Instantiate (nektarMark);
-				obj.transform.parent = tower.transform;
+		GameObject[] nektars = GameObject.FindGameObjectsWithTag ("Nektar");
+		foreach (GameObject nektar in nektars) {
+			if (nektar != null) {
+				GameObject mark = Instantiate (nektarMark);
+				mark.transform.parent = nektar.transform;
 				// Puts the mark 30 units above each tagged object's pivot, in that object's local
 				// space.
-				obj.transform.localPosition = new Vector3 (0f, 30f, 0f);
+				mark.transform.localPosition = new Vector3 (0f, 30f, 0f);
 			}
 		}
 	}
@@ -108,13 +108,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void CountPauses(){
-		int i = PlayerPrefs.GetInt ("ads");
+		int pauses = PlayerPrefs.GetInt ("ads");
 		// With the counter starting at 0, ShowNow runs on the 3rd, 6th, 9th call and so on (stored
 		// counts 2, 5, 8).
-		if (i % 3 == 2) {
+		if (pauses % 3 == 2) {
 			GBNHZshow.Instance.ShowNow ();
 		}
-		PlayerPrefs.SetInt ("ads", i + 1);
+		PlayerPrefs.SetInt ("ads", pauses + 1);
 	}
 
 	void Update(){

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HealthIndicator : MonoBehaviour {
 
-	private GameObject p;
+	private GameObject cam;
 	
 	public BotController botc;
 	
@@ -16,7 +16,7 @@ public class HealthIndicator : MonoBehaviour {
 	public float proc;
 	
 	void Awake() {
-		p=GameObject.Find("Camera");
+		cam=GameObject.Find("Camera");
 	}
 	
 	void Update()
@@ -31,6 +31,6 @@ public class HealthIndicator : MonoBehaviour {
 		ind.localScale=new Vector3(proc,1,1);
 		indb.localScale=new Vector3(1-proc,1,1);
 		
-		transform.LookAt(p.transform.position);
+		transform.LookAt(cam.transform.position);
 	}
 }

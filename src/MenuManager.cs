@@ -33,8 +33,8 @@ public class MenuManager : MonoBehaviour {
 	/// </summary>
 	public void LoadLevel(int levelID){
 
-        int j = PlayerPrefs.GetInt("MaxOpenLevel", 1);
-        if (levelID <= j)
+        int maxOpenLevel = PlayerPrefs.GetInt("MaxOpenLevel", 1);
+        if (levelID <= maxOpenLevel)
         {
             PlayerPrefs.SetInt("lvls", 0);
             playerInfo.GAMEMODE = 0;
@@ -57,8 +57,8 @@ public class MenuManager : MonoBehaviour {
 
     void Start(){
 		LoadPlayerData ();
-        int i = PlayerPrefs.GetInt("lvls", 0);
-        if (i == 0)
+        int showLevels = PlayerPrefs.GetInt("lvls", 0);
+        if (showLevels == 0)
         {
             modes.SetActive(true);
             lvls.SetActive(false);
@@ -86,15 +86,15 @@ public class MenuManager : MonoBehaviour {
         }
 
         // MaxOpenLevel is raised to the saved current level. The loop unlocks locked[1] to
-        // locked[j-1]; j = 4 unlocks three entries. locked[0] is never changed, and locked needs
-        // at least j entries.
-        int j = PlayerPrefs.GetInt("MaxOpenLevel", 1);
-        if (playerInfo.LevelCurrent >= j)
+        // locked[maxOpenLevel-1]; 4 unlocks three entries. locked[0] is never changed, and locked
+        // needs at least maxOpenLevel entries.
+        int maxOpenLevel = PlayerPrefs.GetInt("MaxOpenLevel", 1);
+        if (playerInfo.LevelCurrent >= maxOpenLevel)
         {
-            j = playerInfo.LevelCurrent;
-            PlayerPrefs.SetInt("MaxOpenLevel", j);
+            maxOpenLevel = playerInfo.LevelCurrent;
+            PlayerPrefs.SetInt("MaxOpenLevel", maxOpenLevel);
         }
-        for (int i = 1; i < j; i++)
+        for (int i = 1; i < maxOpenLevel; i++)
         {
             locked[i].SetActive(false);
         }

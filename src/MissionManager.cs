@@ -18,7 +18,7 @@ public class MissionManager : MonoBehaviour {
 	public Text misText;
 	public Text misProgress;
 	public Text misCountText;
-    private bool misCopmlite;
+    private bool misComplete;
     public GameObject misWindow;
     public GameObject misBtn;
 
@@ -29,23 +29,23 @@ public class MissionManager : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Other code advances the counters; misCopmlite makes the payout happen once.
-		if(myMisId==1 && misCopmlite==false)
+		// Other code advances the counters; misComplete makes the payout happen once.
+		if(myMisId==1 && misComplete==false)
 		{
 			misProgress.text=objectCurrent+"/"+objectMax;
 			if(objectCurrent>=objectMax)
 			{
-                misCopmlite = true;
+                misComplete = true;
                 SetMission();
 			}
 		}
 
-		if(myMisId==2 && misCopmlite == false)
+		if(myMisId==2 && misComplete == false)
 		{
 			misProgress.text=killCurrent+"/"+killMax;
 			if(killCurrent>=killMax)
 			{
-                misCopmlite = true;
+                misComplete = true;
                 SetMission();
 			}
 		}
@@ -57,7 +57,7 @@ public class MissionManager : MonoBehaviour {
 	/// </summary>
 	public void SetMission()
 	{
-        if (misCopmlite == true)
+        if (misComplete == true)
         {
             if (myMisId == 1)
             {
@@ -80,7 +80,7 @@ public class MissionManager : MonoBehaviour {
             misProgress.text = "?/?";
             misCountText.text = "0";
             myMisId = 0;
-            misCopmlite = false;
+            misComplete = false;
         }
 	}
 

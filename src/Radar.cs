@@ -22,9 +22,9 @@ public class Radar : MonoBehaviour
 
     void Update()
     {
-        a = pltr.rotation.eulerAngles.y;
+        yaw = pltr.rotation.eulerAngles.y;
         // Turning the radar with the player's yaw keeps the player's facing at the top.
-        transform.rotation = Quaternion.Euler(0, 0, a);
+        transform.rotation = Quaternion.Euler(0, 0, yaw);
 
         // All blips are hidden first, so destroyed or distant creatures stay invisible.
         for (int i = 0; i < gr.Length; i++)
@@ -53,7 +53,7 @@ public class Radar : MonoBehaviour
                 {
                     gr[i].GetComponent<Image>().color = calpha;
                 }
-                a = pltr.rotation.eulerAngles.y;
+                yaw = pltr.rotation.eulerAngles.y;
 
                 // World x and z offsets map one to one onto UI local units. gr must be at least as
                 // long as plc.animals.
@@ -61,5 +61,5 @@ public class Radar : MonoBehaviour
             }
         }
     }
-    float x, y, a;
+    float x, y, yaw;
 }

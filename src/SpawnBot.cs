@@ -12,7 +12,7 @@ public class SpawnBot : MonoBehaviour {
     float t;
     float timer;
     int max;
-    GameObject g;
+    GameObject spawned;
     int rnd;
     float dhi;
     float dlow;
@@ -139,9 +139,9 @@ public class SpawnBot : MonoBehaviour {
                 
                 if (isSpawn) {
                     isSpawn = false;
-                    g = Instantiate(botToSpawn.prefab, transform.position, Quaternion.Euler(0, UnityEngine.Random.Range(0.0f, 360.0f), 0));
-                    g.transform.SetParent(trBots);
-                    g.name = botToSpawn.prefab.name;
+                    spawned = Instantiate(botToSpawn.prefab, transform.position, Quaternion.Euler(0, UnityEngine.Random.Range(0.0f, 360.0f), 0));
+                    spawned.transform.SetParent(trBots);
+                    spawned.name = botToSpawn.prefab.name;
                     return;
                 }
 
@@ -176,9 +176,9 @@ public class SpawnBot : MonoBehaviour {
                 Vector3 p = transform.position;
                 
                 // Food and water are loaded by name from Resources, not from the prefab field.
-                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, p, Quaternion.Euler(0, UnityEngine.Random.Range(0, 359), 0));
-                g.transform.SetParent(trBots);
-                g.name = botToSpawn.NameInResources;
+                spawned = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, p, Quaternion.Euler(0, UnityEngine.Random.Range(0, 359), 0));
+                spawned.transform.SetParent(trBots);
+                spawned.name = botToSpawn.NameInResources;
                 return;
             }
         }
