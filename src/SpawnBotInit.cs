@@ -32,7 +32,8 @@ public class SpawnBotInit : MonoBehaviour {
     private void Awake() {
         if (VillageCenter != null) {
             // Squared, as SpawnBot compares it with a squared distance.
-            VillageRadiusSqr = (VillageCenter.gameObject.GetComponent<SphereCollider>()).radius * (VillageCenter.gameObject.GetComponent<SphereCollider>()).radius;
+            float radius = VillageCenter.GetComponent<SphereCollider>().radius;
+            VillageRadiusSqr = radius * radius;
             VillageCenter.GetComponent<SphereCollider>().enabled = false;
         }
     }
